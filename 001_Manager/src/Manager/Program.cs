@@ -1,0 +1,9 @@
+namespace Manager
+{
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+        }
+    }
+}
