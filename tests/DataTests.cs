@@ -46,7 +46,7 @@ public class DataTests
         using (var db = new assetdbEntities())
         {
             Assert.Equal("X1", db.tbl_manual_stage.Where(s => s.data_id == manual.data_id).ToList().Single().model);
-            var ad = db.tbl_ad_stage.Add(new tbl_ad_stage { machine_name = "A1", dns_hostname = "a1.example.com" });
+            var ad = db.tbl_ad_stage.Add(new tbl_ad_stage { machine_name = "A1", dns_hostname = "a1.example.com", create_timestamp = DateTime.Now, modify_timestamp = DateTime.Now });
             db.SaveChanges();
             Assert.Equal("a1.example.com", db.tbl_ad_stage.Where(s => s.data_id == ad.data_id).ToList().Single().dns_hostname);
         }
