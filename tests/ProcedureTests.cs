@@ -3,10 +3,19 @@ using System.Data.Entity.Core.Objects;
 using System.Linq;
 using AssetMan.Data;
 using Xunit;
-using static DataTests;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class ProcedureTests
 {
+    internal static void Sql(string sql, params object[] values)
+    {
+        using (var db = new assetdbEntities())
+        {
+            db.Database.ExecuteSqlCommand(sql, values);
+        }
+    }
+
     [Fact]
     public void AdProceduresStageAndPublishTheDirectorySources()
     {
@@ -25,8 +34,10 @@ public class ProcedureTests
             Assert.All(staged, s => Assert.NotNull(s.machine_id));
             db.usp_ad_process_production();
             var active = db.vw_active_machine.Where(m => m.is_src_ad).ToList();
-            Assert.Equal(new DateTime(2026, 3, 4), active.Single(m => m.machine_name == "AD1").last_logon_timestamp);
-            Assert.Contains(active, m => m.machine_name == "AD6");
+            var ad1 = active.Single(m => m.machine_name == "AD1");
+            Assert.Equal(new DateTime(2026, 3, 4), ad1.last_logon_timestamp);
+            Assert.Equal((DateTime.Now - new DateTime(2026, 3, 4)).Days, ad1.age_in_days);
+            Assert.Null(active.Single(m => m.machine_name == "AD6").age_in_days);
         }
     }
 
