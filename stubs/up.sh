@@ -2,6 +2,7 @@
 # `./start test`) and slapd, the directory stand-in, with the sample computers; `down` stops what was started.
 cd "$(dirname "${BASH_SOURCE[0]}")/.."
 pg_started=
+pg_lsclusters -h | grep -q "^15 main" || pg_createcluster 15 main >/dev/null
 pg_ctlcluster 15 main status >/dev/null || { pg_ctlcluster 15 main start; pg_started=1; }
 as_postgres() { (cd / && runuser -u postgres -- "$@"); }
 as_postgres psql -qtc "SELECT 1 FROM pg_roles WHERE rolname = 'assetman'" | grep -q 1 ||

@@ -19,7 +19,8 @@ public class ProcedureTests
     [Fact]
     public void AdProceduresStageAndPublishTheDirectorySources()
     {
-        Sql("INSERT INTO ad_directory (ad_no, machine_name, last_logon_timestamp) VALUES (1, @p0, @p2), (6, @p1, NULL), (7, @p3, NULL)", "AD1", "AD6", new DateTime(2026, 3, 4), "AD7");
+        var logon = new DateTime(2026, 3, 4);
+        Sql("INSERT INTO ad_directory (ad_no, machine_name, last_logon_timestamp) VALUES (1, @p0, @p2), (6, @p1, NULL), (7, @p3, NULL)", "AD1", "AD6", logon, "AD7");
         using (var db = new assetdbEntities())
         {
             db.usp_ad_init_upload_version();
@@ -35,8 +36,7 @@ public class ProcedureTests
             db.usp_ad_process_production();
             var active = db.vw_active_machine.Where(m => m.is_src_ad).ToList();
             var ad1 = active.Single(m => m.machine_name == "AD1");
-            Assert.Equal(new DateTime(2026, 3, 4), ad1.last_logon_timestamp);
-            Assert.Equal((DateTime.Now - new DateTime(2026, 3, 4)).Days, ad1.age_in_days);
+            Assert.Equal(new object[] { logon, (DateTime.Now - logon).Days }, new object[] { ad1.last_logon_timestamp, ad1.age_in_days });
             Assert.Null(active.Single(m => m.machine_name == "AD6").age_in_days);
         }
     }
@@ -73,9 +73,8 @@ public class ProcedureTests
             var active = db.vw_active_machine.Where(m => m.is_src_sccm).ToList();
             Assert.Equal(new DateTime(2026, 5, 6), active.Single(m => m.machine_name == "SC1").last_logon_timestamp);
             Assert.Contains(active, m => m.machine_name == "SC2");
-            var storage = db.vw_storage_utilization.ToList();
-            Assert.Equal(new int?[] { 15, 150 }, storage.Where(s => s.machine_name == "SC1").Select(s => s.availability).Concat(storage.Where(s => s.machine_name == "SC1").Select(s => s.size)));
-            Assert.Equal(2, storage.Single(s => s.machine_name == "SC2").size);
+            var storage = db.vw_storage_utilization.ToList().ToDictionary(s => s.machine_name, s => s.availability + "/" + s.size);
+            Assert.Equal(new[] { "15/150", "1/2" }, new[] { storage["SC1"], storage["SC2"] });
             Assert.Equal("16", db.vw_machine_software_product.ToList().Single(p => p.machine_name == "SC1" && p.product_name == "Office").product_version);
         }
     }
@@ -91,12 +90,11 @@ public class ProcedureTests
             db.usp_manual_is_machine_exist("MAN1", status);
             Assert.Equal(0, status.Value);
             db.usp_manual_create_global_machine_id("MAN1", status, machineId);
-            Assert.Equal(1, status.Value);
-            var made = machineId.Value;
+            var made = new[] { status.Value, machineId.Value };
             db.usp_manual_is_machine_exist("MAN1", status);
             Assert.Equal(1, status.Value);
             db.usp_manual_create_global_machine_id("MAN1", status, machineId);
-            Assert.Equal(new[] { 0, made }, new[] { status.Value, machineId.Value });
+            Assert.Equal(new[] { 1, made[1], 0, made[1] }, made.Concat(new[] { status.Value, machineId.Value }));
 
             db.usp_manual_create(status, dataId, true, "MAN2", "S1", "example.com", "Lab", "10.0.0.2", "D1", "ann", null, "M1", "8GB", "x64", "OS1");
             Assert.Equal(1, status.Value);
