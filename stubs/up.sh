@@ -9,7 +9,7 @@ as_postgres psql -qtc "SELECT 1 FROM pg_roles WHERE rolname = 'assetman'" | grep
   as_postgres psql -qc "CREATE ROLE assetman LOGIN PASSWORD 'assetman'"
 [ "${1:-}" != test ] || as_postgres dropdb --if-exists assetdb
 if as_postgres createdb -O assetman assetdb 2>/dev/null; then
-  PGPASSWORD=assetman psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U assetman -d assetdb -f 002_AssetManData/sql/assetdb.sql
+  PGPASSWORD=assetman psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U assetman -d assetdb -f AssetMan.Data/sql/assetdb.sql
 fi
 rm -rf /tmp/assetman-ldap && mkdir /tmp/assetman-ldap
 slapadd -q -f stubs/ldap/slapd.conf -l stubs/ldap/computers.ldif
