@@ -120,11 +120,11 @@ namespace Manager
         /// </summary>
         public static DateTime Int8ToDateTime(object timeObject)
         {
-            var thisObject = (IADsLargeInteger)timeObject;
+            var largeInteger = (IADsLargeInteger)timeObject;
             // HighPart is shifted into the top 32 bits and LowPart is cast to uint so a negative
             // low word adds as 0..4294967295 instead of subtracting; e.g. HighPart 1, LowPart -1
             // gives 8589934591.
-            var integer8 = ((long)thisObject.HighPart << 32) + (uint)thisObject.LowPart;
+            var integer8 = ((long)largeInteger.HighPart << 32) + (uint)largeInteger.LowPart;
             // The combined value counts 100-nanosecond ticks since 1601 UTC, which FromFileTime
             // converts to local time.
             return DateTime.FromFileTime(integer8);
