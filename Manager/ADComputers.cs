@@ -100,8 +100,7 @@ namespace Manager
 
                 if (searchResult.GetDirectoryEntry().Properties.Contains("lastLogonTimestamp"))
                 {
-                    // The logon time is read but not stored in the row.
-                    var logonTimeStamp = Int8ToDateTime(searchResult.GetDirectoryEntry().Properties["lastLogonTimestamp"][0]);
+                    computer.last_logon_timestamp = Int8ToDateTime(searchResult.GetDirectoryEntry().Properties["lastLogonTimestamp"][0]);
                 }
 
                 results.Add(computer);
