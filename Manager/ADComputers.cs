@@ -137,8 +137,8 @@ namespace Manager
         {
             var successCounter = 0;
             var errorCounter = 0;
-            // This overwrites any value set in Uri before the call.
-            Uri = "http://localhost:40532";
+            // Falls back to the local API when no Uri is set before the call.
+            Uri = Uri ?? "http://localhost:40532";
             foreach (var computer in domainComputers)
             {
                 var request = new RestRequest("/api/Computers", Method.POST)

@@ -20,9 +20,12 @@ public class ManagerTests
     {
         var api = AssetApi.Program.Start();
         var output = Output(() => Program.Main(new string[0]));
+        ADComputers.Uri = "http://localhost:40533";
+        var lost = Output(() => ADComputers.ExportComputers(new[] { new tbl_ad_stage { machine_name = "LOST" } }));
+        ADComputers.Uri = null;
         api.Stop();
         Assert.Contains("Success: 3 Failed: 0", output);
-        Assert.Contains("Success: 0 Failed: 1", Output(() => ADComputers.ExportComputers(new[] { new tbl_ad_stage { machine_name = "LOST" } })));
+        Assert.Contains("Success: 0 Failed: 1", lost);
         using (var db = new assetdbEntities())
         {
             var srv = db.tbl_ad_stage.Where(s => s.machine_name == "SRV01").ToList().Single();
