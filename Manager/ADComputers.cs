@@ -45,7 +45,8 @@ namespace Manager
 
             // Setting PageSize makes FindAll page through the results rather than stopping at the
             // server's per-query limit.
-            foreach (SearchResult searchResult in searcher.FindAll())
+            var searchResults = searcher.FindAll();
+            foreach (SearchResult searchResult in searchResults)
             {
                 // Both timestamps are set to the same local time at read time.
                 var computer = new tbl_ad_stage
@@ -106,6 +107,7 @@ namespace Manager
                 results.Add(computer);
             }
 
+            searchResults.Dispose();
             searcher.Dispose();
             entry.Dispose();
 
